@@ -103,8 +103,7 @@ public class EnemyCtrl : MonoBehaviour {
 		// 存在しない場合は以下の処理は実行しない
 		if( _IsDie ) { return; }
 		
-		// The dmg argument is ignored; every hit takes exactly one HP.
-		_Hp--;
+		_Hp -= dmg;
 		
 		// HPが0なら消失処理 / HP減ったが、これ以下の場合はここで終了
 		if ((_Hp) <= 0)
