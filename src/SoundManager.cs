@@ -19,7 +19,7 @@ public class SoundManager : MonoBehaviour {
 	public void PlaySE(string name) {
 		foreach (AudioClip clip in _SEs) {
 			if (clip.name == name) {
-				_AudioSourceSE.PlayOneShot(clip, _AudioSourceSE.volume);
+				_AudioSourceSE.PlayOneShot(clip, 1.0f);
 				return;
 			}
 		}
