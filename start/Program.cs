@@ -13,12 +13,10 @@ public static class Program {
 		}
 		string prefs = "MainGame.prefs";
 		SystemLanguage language = SystemLanguage.English;
-		for (int i = 0; i + 1 < args.Length; i += 2) {
-			if (args[i] == "--prefs") {
+		for (int i = 0; i < args.Length; i += 2) {
+			if (i + 1 < args.Length && args[i] == "--prefs") {
 				prefs = args[i + 1];
-			} else if (args[i] == "--lang") {
-				language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[i + 1], true);
-			} else {
+			} else if (!(i + 1 < args.Length && args[i] == "--lang" && Enum.TryParse(args[i + 1], true, out language))) {
 				Console.Error.WriteLine("usage: [tilemap] [--prefs FILE] [--lang LANGUAGE]");
 				return 2;
 			}
@@ -28,7 +26,7 @@ public static class Program {
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null) {
 			try {
 				Console.Write(Commands.Run(line));
-			} catch (FormatException e) {
+			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
 				Console.Error.WriteLine(e.Message);
 			}
 		}
