@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -29,5 +30,36 @@ public class Play {
 
 	public static T Get<T>(string name) where T : Component {
 		return Commands.Find(name).GetComponent<T>();
+	}
+
+	/// <summary>
+	/// From the title into play.
+	/// </summary>
+	public Play Begin() {
+		Do("click BtnStart", "wait 1.1");
+		return this;
+	}
+
+	/// <summary>
+	/// Runs frame by frame until the screen shows the text (at most 100 s); answers that screen.
+	/// </summary>
+	public string Until(string text) {
+		return Until(() => Commands.Show().Contains(text));
+	}
+
+	public string Until(Func<bool> done) {
+		for (int frame = 0; !done(); frame++) {
+			Assert.True(frame < 6000, "not reached in 100 s");
+			Do("wait 0.02");
+		}
+		return Commands.Show();
+	}
+
+	/// <summary>
+	/// A whole game from the title: firing for 7 s, then still until game over (score 300, 86 m,
+	/// 3 kills, levels 1 1 2).
+	/// </summary>
+	public string Over() {
+		return Begin().Do("hold space", "wait 7", "release space", "wait 14", "show");
 	}
 }

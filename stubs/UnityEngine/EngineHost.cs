@@ -33,6 +33,8 @@ namespace UnityEngine
 			Screen.width = width;
 			Screen.height = height;
 			Time.timeScale = 1;
+			Time.time_ = 0;
+			frameCount = 0;
 			Random.Source = new System.Random(1);
 			Input.held.Clear();
 			Input.mouseHeld = false;
