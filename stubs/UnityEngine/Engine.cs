@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal static double time_, levelStart;
 		public static float timeScale = 1;
 		public static float deltaTime { get { return timeScale / 60f; } }
-		public static float time { get { return (float)time_; } }
 		public static float timeSinceLevelLoad { get { return (float)(time_ - levelStart); } }
 		public static float realtimeSinceStartup { get { return EngineHost.frameCount / 60f; } }
 	}

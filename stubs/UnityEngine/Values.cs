@@ -79,7 +79,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
-		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a); }
 	}
 
 	public struct Color32
@@ -116,11 +115,11 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (float)Source.NextDouble() * (max - min); }
 	}
 
-	public enum KeyCode { None, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow }
+	public enum KeyCode { Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum SystemLanguage { English, Japanese, Unknown }
+	public enum SystemLanguage { English, Japanese }
 
 	[System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public class RequireComponent : System.Attribute
