@@ -23,8 +23,7 @@ namespace UnityEngine
 		}
 
 		void Bounds(out Vector3 min, out Vector3 max) {
-			Vector3 scale = Vector3.one;
-			for (Transform t = transform; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
+			Vector3 scale = transform.lossyScale;
 			Vector3 c = transform.position + Vector3.Scale(center, scale), half = Vector3.Scale(size, scale) * 0.5f;
 			min = c - half;
 			max = c + half;
