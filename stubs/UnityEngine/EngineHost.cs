@@ -37,7 +37,8 @@ namespace UnityEngine
 			frameCount = 0;
 			Random.Source = new System.Random(1);
 			Input.held.Clear();
-			Input.mouseHeld = false;
+			Input.now.Clear();
+			Input.mouseHeld = Input.mouseNow = false;
 			LoadLevel(scene);
 		}
 
