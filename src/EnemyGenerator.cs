@@ -167,9 +167,9 @@ public class EnemyGenerator : MonoBehaviour {
 		}
 		
 		// 年度が変わるたび難易度が上がる
-		_AdventTime 	  *= 1.05f;
-		_SpeedEnemy 	  *= 0.95f;
-		_SpeedBullet 	  *= 0.95f;
-		_ScrollMap._Speed *= 0.95f;
+		_AdventTime 	  *= 0.95f;
+		_SpeedEnemy 	  *= 1.05f;
+		_SpeedBullet 	  *= 1.05f;
+		_ScrollMap._Speed *= 1.05f;
 	}
 }

@@ -39,7 +39,7 @@ public class ScoreGui : MonoBehaviour {
 		_TimerRun += Time.deltaTime;
 		// Every 0.1s the absolute scroll speed is added as metres; speed -0.5 gives 5m per second.
 		if( 0.1f < _TimerRun ) {
-			_TimerRun = 0.0f;
+			_TimerRun -= 0.1f;
 			float runAdditionalVal = Mathf.Abs(_ScrollMap._Speed);
 			AddRun( runAdditionalVal );
 		}

@@ -73,11 +73,11 @@ public class GameTests {
 		play.Do("hold space", "wait 5", "release space");
 		shown = play.Until("state: GAMEOVER");
 		Assert.Contains("panels: PnlGameOver\n", shown);
-		Assert.Contains("label LblGameOverScore: SCORE:100 \nlabel LblGameOverRun: RUN:93m\nlabel LblGameOverKill: KILL:1\n", shown);
+		Assert.Contains("label LblGameOverScore: SCORE:100 \nlabel LblGameOverRun: RUN:108m\nlabel LblGameOverKill: KILL:1\n", shown);
 		Assert.Contains("label LblLvlSIMPLE: DEAD", shown);
 		string[] keys = { Save.KEY_INT_HI_SCORE, Save.KEY_INT_HI_RUN, Save.KEY_INT_LOG_01, Save.KEY_INT_LOG_02, Save.KEY_INT_LOG_03,
 			Save.KEY_INT_LOG_04, Save.KEY_INT_LOG_05, Save.KEY_INT_LOG_06, Save.KEY_INT_LOG_07 };
-		Assert.Equal(new[] { 100, 93, 1, 100, 93, 1, 1, 1, 2 }, keys.Select(key => Save.GetPrefInt(key, -1)));
+		Assert.Equal(new[] { 100, 108, 1, 100, 108, 1, 1, 1, 2 }, keys.Select(key => Save.GetPrefInt(key, -1)));
 	}
 
 	[Fact]
@@ -117,22 +117,22 @@ public class GameTests {
 		play.Over();
 		play.Relaunch();
 		Assert.DoesNotContain("MY BEST", play.Begin().Do("hold space", "show"));
-		Assert.Contains("label LblRun: RUN:81m", play.Until("text Kanban: MY BEST 86m"));
+		Assert.Contains("label LblRun: RUN:95m", play.Until("text Kanban: MY BEST 100m"));
 	}
 
 	[Fact]
 	public void PauseFreezesPlayUntilResumedAndReturnsToTheTitle() {
 		Play play = new Play().Begin();
-		Assert.Contains("label LblRun: RUN:4m", play.Do("wait 1", "click BtnPause", "show"));
+		Assert.Contains("label LblRun: RUN:5m", play.Do("wait 1", "click BtnPause", "show"));
 		string shown = play.Do("wait 1", "show");
 		Assert.Contains("state: PAUSE", shown);
 		Assert.Contains("panels: PnlPause\n", shown);
-		Assert.Contains("label LblRun: RUN:4m", shown);
+		Assert.Contains("label LblRun: RUN:5m", shown);
 		Assert.Contains("bgm: none", shown);
 		shown = play.Do("click BtnPlay", "wait 1.3", "show");
 		Assert.Contains("state: PLAY", shown);
 		Assert.Contains("panels: \n", shown);
-		Assert.DoesNotContain("label LblRun: RUN:4m", shown);
+		Assert.DoesNotContain("label LblRun: RUN:5m", shown);
 		Assert.Contains("bgm: bgm_main", shown);
 		shown = play.Do("click BtnPause", "click BtnReturn", "wait 0.5", "show");
 		Assert.Contains("state: NONE", shown);
@@ -177,7 +177,7 @@ public class GameTests {
 		Play play = new Play();
 		play.Over();
 		string shown = play.Do("click PnlGameOver OnBtnExitClicked", "wait 0.1", "click BtnPlayLog", "show");
-		Assert.Contains("label LblLog01: 1\nlabel LblLog02: 300\nlabel LblLog03: 86\nlabel LblLog04: 3\n"
+		Assert.Contains("label LblLog01: 1\nlabel LblLog02: 300\nlabel LblLog03: 100\nlabel LblLog04: 3\n"
 			+ "label LblLog05: 1\nlabel LblLog06: 1\nlabel LblLog07: 2\n", shown);
 	}
 
