@@ -56,7 +56,7 @@ public class Play {
 	}
 
 	/// <summary>
-	/// A whole game from the title: firing for 7 s, then still until game over (score 300, 86 m,
+	/// A whole game from the title: firing for 7 s, then still until game over (score 300, 100 m,
 	/// 3 kills, levels 1 1 2).
 	/// </summary>
 	public string Over() {
