@@ -30,6 +30,6 @@ public class BtnReturn : MonoBehaviour {
 		yield return new WaitForSeconds (0.3f);
 		
 		// Initialize
-		Application.LoadLevel ("MainGame");
+		Application.LoadLevel (Const.SCENE_MAIN_GAME);
 	}
 }

@@ -38,11 +38,11 @@ public class BulletCtrl : MonoBehaviour {
 		_Camera			= Camera.main;
 		_Transform		= transform;
 		
-		GameObject player				= GameObject.FindWithTag( "Party" );
+		GameObject player				= GameObject.FindWithTag( Const.TAG_PARTY );
 		if(player)
 			_PlayerTransform = player.transform;
 		
-		GameObject bulletParent			= GameObject.FindWithTag( "BulletParent" );
+		GameObject bulletParent			= GameObject.FindWithTag( Const.TAG_BULLET_PARENT );
 		if(bulletParent)
 			_BulletParentTransform = bulletParent.transform;
 			

@@ -57,7 +57,7 @@ public class EnemyGenerator : MonoBehaviour {
 		Vector3 scale = Vector3.one;
 		
 		// 開始年度に合わせて生成
-		int index = Save.GetPrefInt( "key_int_last_map", 0 ); 
+		int index = Save.GetPrefInt( Save.KEY_INT_LAST_MAP, 0 ); 
 		_EnemyList = new List<EnemyCtrl>();
 		for( int i = 0; i < MAX_NUM_ENEMY; i++ ) {	
 			// 生成

@@ -23,7 +23,7 @@ public class KanbanCtrl : MonoBehaviour {
 		// Read in Awake, so the hardware manager must be ready before this object wakes.
 		_ScaleRate	 = HardwareManager.Instance.GetScaleRate();
 		
-		int bestRun	 = Save.GetPrefInt ( "key_int_hi_run", 0 );
+		int bestRun	 = Save.GetPrefInt ( Save.KEY_INT_HI_RUN, 0 );
 		
 		// Text is built once from the saved best at load, so a new record this run is not shown.
 		_TextMesh.text = "MY BEST\n" + bestRun + "m";

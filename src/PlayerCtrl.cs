@@ -76,7 +76,7 @@ public class PlayerCtrl : MonoBehaviour {
 		if( _PlayerStatus._IsDead ) { return; }
 		
 		string tagName = c.tag;
-		if( tagName.Equals("Enemy") || tagName.Equals("Bullet")) {
+		if( tagName.Equals(Const.TAG_ENEMY) || tagName.Equals(Const.TAG_BULLET)) {
 			// While invulnerable all further hits are ignored until the timer ends.
 			if( _FlgMutekiAfterHit ) { return; }
 			_FlgMutekiAfterHit = true;

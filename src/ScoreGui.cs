@@ -27,7 +27,7 @@ public class ScoreGui : MonoBehaviour {
 	
 	// Use this for initialization
 	private void Awake() {
-		_BestRun = Save.GetPrefInt ( "key_int_hi_run", 0 );
+		_BestRun = Save.GetPrefInt ( Save.KEY_INT_HI_RUN, 0 );
 	}
 	
 	private void Update() {

@@ -15,7 +15,7 @@ public class ScrollMap : MonoBehaviour {
 	}
 	
 	void Start() {
-		ChangeMap(Save.GetPrefInt("key_int_last_map", 0));
+		ChangeMap(Save.GetPrefInt(Save.KEY_INT_LAST_MAP, 0));
 	}
 	
 	void Update() {
@@ -34,7 +34,7 @@ public class ScrollMap : MonoBehaviour {
 	}
 	
 	public int NextMap() {
-		int index = Save.GetPrefInt("key_int_last_map", 0);
+		int index = Save.GetPrefInt(Save.KEY_INT_LAST_MAP, 0);
 		int change_index = 0;
 		
 		// Any stored index at or beyond the last map wraps to 0.
@@ -63,6 +63,6 @@ public class ScrollMap : MonoBehaviour {
 		}
 		
 		// An out-of-range index leaves every map inactive but is still saved.
-		Save.SetPrefInt("key_int_last_map", index);
+		Save.SetPrefInt(Save.KEY_INT_LAST_MAP, index);
 	}
 }
