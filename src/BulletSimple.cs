@@ -60,13 +60,13 @@ public class BulletSimple : MonoBehaviour {
 		_Transform.Translate( 0.0f, addSpeed, 0.0f );
 
 		//画面外に出たら消す
-		if( (_Transform.localPosition.x < -1.0f)
+		if( (_Transform.localPosition.x < -Const.WORLD_END_X)
 			||
-			( 1.0f < _Transform.localPosition.x)
+			( Const.WORLD_END_X < _Transform.localPosition.x)
 			||
-			(_Transform.localPosition.y < -0.7f)
+			(_Transform.localPosition.y < -Const.WORLD_END_Y)
 			||
-			(0.7f < _Transform.localPosition.y))
+			(Const.WORLD_END_Y < _Transform.localPosition.y))
 		{
 			Init();
 		}

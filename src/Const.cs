@@ -13,8 +13,7 @@ public class Const : MonoBehaviour {
 	public const int INT_MAX_VAL = 999999999;
 	
 	/// <summary>
-	/// Pooled bullets are reset beyond these local bounds. The shot classes repeat 1 and 0.7 as
-	/// literals, so the values must change together.
+	/// Pooled bullets and enemies are reset beyond these local bounds.
 	/// </summary>
 	public const float WORLD_END_X = 1.0f;
 	public const float WORLD_END_Y = 0.7f;
@@ -46,7 +45,7 @@ public class Const : MonoBehaviour {
 	public const string SCENE_MAIN_GAME = "MainGame";
 
 	/// <summary>
-	/// ShotCtrl clamps every type to 4 shots on its own.
+	/// ShotCtrl clamps each type's shot count to its maximum level.
 	/// </summary>
 	public const int MAX_LVL_SIMPLE = 4;
 	public const int MAX_LVL_TRACKING = 4;

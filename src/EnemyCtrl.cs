@@ -68,10 +68,10 @@ public class EnemyCtrl : MonoBehaviour {
 		_Transform.Translate ( -moveValue, 0, 0 );
 	
 		// 画面外判定
-		if( _Transform.localPosition.x < -1.0f
-		 || 1.0f < _Transform.localPosition.x
-		 || _Transform.localPosition.y < -0.7f 
-		 || 0.7f < _Transform.localPosition.y ) {
+		if( _Transform.localPosition.x < -Const.WORLD_END_X
+		 || Const.WORLD_END_X < _Transform.localPosition.x
+		 || _Transform.localPosition.y < -Const.WORLD_END_Y 
+		 || Const.WORLD_END_Y < _Transform.localPosition.y ) {
 			// Leaving the visible area returns the enemy to the pool without score or animation.
 			Init();
 		}

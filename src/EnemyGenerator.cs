@@ -106,7 +106,7 @@ public class EnemyGenerator : MonoBehaviour {
 			// Spawns at the right edge with a y range matching the player's vertical movement
 			// range.
 			_TempVector3.x = 0.9f;
-			_TempVector3.y = Random.Range( -0.6f, 0.3f );
+			_TempVector3.y = Random.Range( -Const.CAN_MOVE_Y_MINUS, Const.CAN_MOVE_Y_PLUS );
 			_TempVector3.z = 0.0f;
 			enemy.FireStart ( _TempVector3, 0.0f, _SpeedEnemy, _SpeedBullet );
 			break;

@@ -131,8 +131,8 @@ public class PartyCtrl : MonoBehaviour {
 		_Transform.Translate ( movex, movey, 0 );
 		
 		// 画面外判定
-		_TempVector3.x = Mathf.Clamp ( _Transform.localPosition.x, -0.9f,  0.8f );
-		_TempVector3.y = Mathf.Clamp ( _Transform.localPosition.y, -0.6f,  0.3f );
+		_TempVector3.x = Mathf.Clamp ( _Transform.localPosition.x, -Const.CAN_MOVE_X_MINUS,  Const.CAN_MOVE_X_PLUS );
+		_TempVector3.y = Mathf.Clamp ( _Transform.localPosition.y, -Const.CAN_MOVE_Y_MINUS,  Const.CAN_MOVE_Y_PLUS );
 		_TempVector3.z = 0.0f;
 		_Transform.localPosition = _TempVector3;
 	}

@@ -57,7 +57,7 @@ public class ScoreGui : MonoBehaviour {
 		_ScoreVal += val;
 		
 		// Score is capped at 999999999 so the int cannot overflow.
-		if( 999999999 < _ScoreVal ) { _ScoreVal = 999999999; }
+		if( Const.INT_MAX_VAL < _ScoreVal ) { _ScoreVal = Const.INT_MAX_VAL; }
 		
 		_LblScore.text = "SCORE:" + _ScoreVal + " ";
 	}
@@ -71,7 +71,7 @@ public class ScoreGui : MonoBehaviour {
 		_RunVal += val;
 		
 		// 999999999以下に丸める
-		if( 999999999 < (int)_RunVal ) { _RunVal = 1000000000.0f; }
+		if( Const.INT_MAX_VAL < (int)_RunVal ) { _RunVal = 1000000000.0f; }
 		
 		// 表示
 		_LblRun.text = "RUN:" + (int)_RunVal + "m";
@@ -116,7 +116,7 @@ public class ScoreGui : MonoBehaviour {
 		_KillCnt += val;
 		
 		// 999999999以下に丸める
-		if( 999999999 < _KillCnt ) { _KillCnt = 999999999; }
+		if( Const.INT_MAX_VAL < _KillCnt ) { _KillCnt = Const.INT_MAX_VAL; }
 	}
 	
 	public int GetKillCnt() {

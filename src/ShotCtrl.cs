@@ -143,7 +143,7 @@ public class ShotCtrl : MonoBehaviour {
 			return;
 		}
 		// Levels above 4 still fire 4 bullets.
-		shotNum = 4 < shotNum ? 4 : shotNum;
+		shotNum = Const.MAX_LVL_SIMPLE < shotNum ? Const.MAX_LVL_SIMPLE : shotNum;
 		InitArray();
 		float basePosY = 0.05f;
 		// Centres the row vertically. For 3 shots with 0.05 spacing the offsets are -0.05, 0 and
@@ -177,7 +177,7 @@ public class ShotCtrl : MonoBehaviour {
 			return;
 		}
 		
-		shotNum = 4 < shotNum ? 4 : shotNum;
+		shotNum = Const.MAX_LVL_SLANTING < shotNum ? Const.MAX_LVL_SLANTING : shotNum;
 		InitArray();
 		
 		float baseAngleZ = 10.0f;
@@ -226,7 +226,7 @@ public class ShotCtrl : MonoBehaviour {
 			return;
 		}
 		
-		shotNum = 4 < shotNum ? 4 : shotNum;
+		shotNum = Const.MAX_LVL_TRACKING < shotNum ? Const.MAX_LVL_TRACKING : shotNum;
 		InitArray();
 		
 		float baseDelay = 0.2f;

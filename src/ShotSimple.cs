@@ -42,9 +42,8 @@ public class ShotSimple : MonoBehaviour {
 		}
 		float moveValue = _ScaleRate * _Speed * Time.deltaTime;
 		_Transform.Translate(moveValue, 0, 0);
-		// These bounds equal Const.WORLD_END_X and WORLD_END_Y but are written as literals.
-		if (_Transform.localPosition.x < -1f || 1f < _Transform.localPosition.x ||
-			_Transform.localPosition.y < -0.7f || 0.7f < _Transform.localPosition.y) {
+		if (_Transform.localPosition.x < -Const.WORLD_END_X || Const.WORLD_END_X < _Transform.localPosition.x ||
+			_Transform.localPosition.y < -Const.WORLD_END_Y || Const.WORLD_END_Y < _Transform.localPosition.y) {
 			Init();
 		}
 	}

@@ -61,7 +61,7 @@ public class ShotTracking : MonoBehaviour {
 			Vector3 screenShot = _Camera.WorldToScreenPoint(_Transform.position);
 			// Atan2 measures from +x, and 90 is subtracted because the bullet's forward is local
 			// +y. A target straight above gives 90 - 90 = 0.
-			float targetAngleZ = Mathf.Atan2(screenTarget.y - screenShot.y, screenTarget.x - screenShot.x) * 180.0f / Mathf.PI - 90.0f;
+			float targetAngleZ = Mathf.Atan2(screenTarget.y - screenShot.y, screenTarget.x - screenShot.x) * Mathf.Rad2Deg - 90.0f;
 			// LerpAngle handles the 0/360 wrap. At rate 5 and a 0.016 s frame it closes 8% of the
 			// remaining angle.
 			targetAngleZ = Mathf.LerpAngle(_Transform.eulerAngles.z, targetAngleZ, _TurnRate * Time.deltaTime);
@@ -73,8 +73,8 @@ public class ShotTracking : MonoBehaviour {
 		float moveValue = _ScaleRate * _Speed * Time.deltaTime;
 		_Transform.Translate(0, moveValue, 0);
 		
-		if (_Transform.localPosition.x < -1f || 1f < _Transform.localPosition.x ||
-			_Transform.localPosition.y < -0.7f || 0.7f < _Transform.localPosition.y) {
+		if (_Transform.localPosition.x < -Const.WORLD_END_X || Const.WORLD_END_X < _Transform.localPosition.x ||
+			_Transform.localPosition.y < -Const.WORLD_END_Y || Const.WORLD_END_Y < _Transform.localPosition.y) {
 			Init();
 		}
 	}
