@@ -134,12 +134,12 @@ public class BulletCtrl : MonoBehaviour {
 
 		
 		//--------------------
-		foreach( BulletSimple sumpleBullet in _BulletSimpleList )
+		foreach( BulletSimple simpleBullet in _BulletSimpleList )
 		{
-			if(sumpleBullet._IsFire)
+			if(simpleBullet._IsFire)
 				continue;
 
-			sumpleBullet.FireStart( _Transform, angleZ, speed, 0.0f );	
+			simpleBullet.FireStart( _Transform, angleZ, speed, 0.0f );	
 			break;
 		}
 	}

@@ -82,7 +82,7 @@ public class BulletSimple : MonoBehaviour {
 	{
 		// This parks the bullet hidden, collider off, inactive and not firing, which is the state
 		// BulletCtrl treats as free.
-		_Transform.localPosition	= (Vector3)Const.DEF_POSITION;
+		_Transform.localPosition	= Const.DEF_POSITION;
 		_Transform.localRotation	= Quaternion.identity;
 		_Renderer.enabled			= false;
 		_Collider.enabled			= false;

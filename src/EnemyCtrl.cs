@@ -106,7 +106,7 @@ public class EnemyCtrl : MonoBehaviour {
 		_Hp -= dmg;
 		
 		// HPが0なら消失処理 / HP減ったが、これ以下の場合はここで終了
-		if ((_Hp) <= 0)
+		if (_Hp <= 0)
 		{
 			// Set before anything else so further hits during the explosion are ignored by the
 			// check above.

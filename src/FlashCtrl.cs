@@ -10,7 +10,7 @@ public class FlashCtrl : MonoBehaviour {
 	public GameObject 	  _ObjEffectFlash;
 	public tk2dAnimatedSprite _SprEffectFlash;
 	
-	// Show -> Hideの順序債で呼ぶ
+	// Show -> Hideの順序で呼ぶ
 	public IEnumerator Show() {
 		// Already showing means another flash is running, so this call returns at once.
 		if( _GameObject.activeInHierarchy ) { yield break; }
@@ -33,7 +33,7 @@ public class FlashCtrl : MonoBehaviour {
 		yield return new WaitForSeconds (1.25f);
 	}
 	
-	// Show -> Hideの順序債で呼ぶ
+	// Show -> Hideの順序で呼ぶ
 	public IEnumerator Hide() {
 		// Skipped when Show never activated the object, so Hide without Show does nothing.
 		if( !_GameObject.activeInHierarchy ) { yield break; }

@@ -89,7 +89,7 @@ public class PlayerStatus : MonoBehaviour {
 			_ObjEmotionPinch.SetActive(false);
 			
 			// The result is truncated, so 15 × 1.275 = 19.125 becomes 19.
-			_NextExp = (int)((float)_NextExp * _NextExpRate);
+			_NextExp = (int)(_NextExp * _NextExpRate);
 			_Exp = 0;
 			
 			_PlayerStatusGui.UpdateLvl(_Lvl);

@@ -53,7 +53,7 @@ public class Save : MonoBehaviour {
 		}
 	}
 	
-	public static void setPrefString(string key, string val) {
+	public static void SetPrefString(string key, string val) {
 		ZDatabase.instance.WriteEnc(key, val);
 	}
 	

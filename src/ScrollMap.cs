@@ -35,17 +35,17 @@ public class ScrollMap : MonoBehaviour {
 	
 	public int NextMap() {
 		int index = Save.GetPrefInt(Save.KEY_INT_LAST_MAP, 0);
-		int change_index = 0;
+		int changeIndex = 0;
 		
 		// Any stored index at or beyond the last map wraps to 0.
 		if ((_ObjMaps.Count - 1) <= index) {
-			change_index = 0;
+			changeIndex = 0;
 		}
 		else {
-			change_index = index + 1;
+			changeIndex = index + 1;
 		}
-		ChangeMap(change_index);
-		return change_index;
+		ChangeMap(changeIndex);
+		return changeIndex;
 	}
 	
 	private void ChangeMap(int index) {
